@@ -251,7 +251,7 @@ namespace GlobalUpdater.ViewModels
                         LocalPath2 = LocalPath;
                         from = RemotePath + f.RealName;
                         LocalPath2 = Path.Combine(LocalPath2, f.RealName);
-                        await CopyFileHTTPAsync(from, LocalPath2);
+                        await MultyCopyFileAsync(from, LocalPath2);
                         int c = SecondProgress;
                         SecondProgress = c + 1;
                     }
