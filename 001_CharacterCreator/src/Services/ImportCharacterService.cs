@@ -10,10 +10,13 @@ internal class ImportCharacterService
 {
     private Dictionary<Driver,IImportDriver> drivers;
     private RelayCommand importFromHelpmate;
+    private RelayCommand importFromLongStoryShort;
 
     public event loaded isLoaded;
     public RelayCommand ImportFromHelpmate => importFromHelpmate ?? (importFromHelpmate =
         new RelayCommand(_ =>import(Driver.DMHelpmate)));
+    public RelayCommand ImportFromLongStoryShort => importFromLongStoryShort ?? (importFromLongStoryShort =
+        new RelayCommand(_ =>import(Driver.LongStoryShort)));
 
     public ImportCharacterService()
     {

@@ -1,9 +1,7 @@
 using System.Collections.ObjectModel;
 using CharacterCreator.Models;
 using CharacterCreator.Models.Items;
-using CharacterCreator.Windows.CharacterSheet;
 using CommonClasses;
-using Enums.NET;
 
 
 namespace CharacterCreator.Services

@@ -1,0 +1,6 @@
+namespace CharacterCreator.Models
+{
+    public class CustomStatus
+    {
+    }
+}

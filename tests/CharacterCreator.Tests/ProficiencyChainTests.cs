@@ -1,0 +1,52 @@
+using System.Collections.ObjectModel;
+using CharacterCreator.Models;
+using Xunit;
+
+namespace CharacterCreator.Tests;
+
+/// <summary>
+/// EditorState is one shared instance: every test class that makes a character is in this collection.
+/// </summary>
+[CollectionDefinition("EditorState")]
+public class EditorStateCollection
+{
+}
+
+[Collection("EditorState")]
+public class ProficiencyChainTests
+{
+    [Fact]
+    public void ClassLevelsDriveProficiencyBonusSaveThrowAndAbility()
+    {
+        var character = new CurrentCharacterData { CharacterClasses = new ObservableCollection<PersonalClass>() };
+        var classList = new ObservableCollection<CharacterClass>
+        {
+            new CharacterClass().SetClass("11", "Варвар"),
+            new CharacterClass().SetClass("14", "Воин")
+        };
+        var row = new PersonalClass { CharacterClassList = classList }.SetClass(classList[0], 4);
+        character.CharacterClasses.Add(row);
+
+        var strength = new Parameter();
+        var athletics = new Ability().SetAbility("Атлетика", PropertyType.STR);
+        strength.Abilities.Add(athletics);
+        strength.SetType(PropertyType.STR);
+        strength.Proficiency = true;
+        athletics.Proficiency = true;
+
+        Assert.Equal((4, 2, "+2", 2), (character.Level, character.ProfiencyBonus, strength.SaveThrowValue, athletics.Value));
+
+        row.LevelUp.Execute(null);
+        Assert.Equal((5, 3, "+3", 3), (character.Level, character.ProfiencyBonus, strength.SaveThrowValue, athletics.Value));
+
+        var second = new PersonalClass { CharacterClassList = classList }.SetClass(classList[1]);
+        character.CharacterClasses.Add(second);
+        Assert.Equal(6, character.Level);
+
+        second.LevelDown.Execute(null);
+        Assert.Equal(1, second.Level);
+        row.Level = 20;
+        row.LevelUp.Execute(null);
+        Assert.Equal(20, row.Level);
+    }
+}
