@@ -32,6 +32,8 @@ namespace CharacterCreator.ViewModels
             if (currentCharacterData is not null)
             {
                 CharacterData = currentCharacterData;
+                // An imported character has no file yet, like a new one.
+                currentCharacterFile = null;
                 CharacterData.PropertyChanged += SomthingIsChanged;
             }
         }
@@ -202,17 +204,27 @@ namespace CharacterCreator.ViewModels
             get => newCharacterByMaster ?? (newCharacterByMaster = new(obj =>
             {
                 Windows.Master.CharacterMasterWindow win = new();
-                win.ShowDialog();
+                var master = (Master.MasterViewModel)win.DataContext;
+                if (win.ShowDialog() == true)
+                {
+                    master.FillCharacter();
+                    CreateCharacter(master.CharacterData);
+                }
+                else
+                {
+                    // The master's new character took the editor's current one.
+                    EditorState!.CurrentCharacter = CharacterData;
+                }
             }));
         }
         #endregion
 
-        private void CreateCharacter()
+        private void CreateCharacter(CurrentCharacterData? character = null)
         {
             // A new character has no file yet, so its first project save asks for a location.
             currentCharacterFile = null;
-            CharacterData = new CurrentCharacterData();
-            CharacterData.SetDefaultValue();
+            CharacterData = character ?? new CurrentCharacterData();
+            if (character is null) CharacterData.SetDefaultValue();
             CharacterData.PropertyChanged += SomthingIsChanged;
             // Parameters and their abilities are subscribed one by one, so edits inside them also
             // set the unsaved flag.

@@ -276,6 +276,14 @@ namespace CharacterCreator.Services.Master
             enchanter.SaveThrows.Add(PropertyType.CON);
             enchanter.SaveThrows.Add(PropertyType.CHA);
             Classes.Add(enchanter);
+
+            // Each class carries the Id of the same class in the database's list, where Жрец is
+            // named Клерик.
+            foreach (var item in Classes)
+            {
+                var name = item.Type == CharacterCreator.Services.Master.Classes.Жрец ? "Клерик" : item.Name;
+                item.ID = dataBase.GetCharacterClasses().First(i => i.Name == name).Id;
+            }
         }
 
         /// <summary>

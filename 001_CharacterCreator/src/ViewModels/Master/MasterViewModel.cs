@@ -117,6 +117,72 @@ namespace CharacterCreator.ViewModels.Master
             CharacterData.SetDefaultValue();
         }
 
+        /// <summary>
+        /// Writes the chosen race and class onto CharacterData wherever a field maps one to one.
+        /// What the master has no step to choose (languages, abilities, instruments to pick) stays out.
+        /// </summary>
+        public void FillCharacter()
+        {
+            var race = RacesService.SelectedRace;
+            if (race != null)
+            {
+                CharacterData.Race = CharacterData.Races.FirstOrDefault(i => i.Name == race.Race.ToString());
+                CharacterData.Speed = race.Speed;
+                CharacterData.SelectedSize = CharacterData.Sizes.First(i => i.Type == race.Size);
+                CharacterData.Alignment = CharacterData.Alignments.First(i => i.Type == race.Alignment);
+                CharacterData.IniBonus = race.Initiative;
+                CharacterData.SeeInTheDark = race.DarkVision;
+                foreach (var modifier in race.Modifiers)
+                {
+                    CharacterData.Parameters.First(i => i.PropertyType == modifier.Key).Value += modifier.Value;
+                }
+
+                var skills = race.AdditionalSkill.ToList();
+                var resist = race.Resist.ToList();
+                if (race.Race == Races.Драконорожденный && race.SelectedLegacy != null)
+                {
+                    resist.Add(race.SelectedLegacy.Resist);
+                    skills.Add(race.SelectedLegacy.Weapon);
+                }
+                foreach (var damage in CharacterData.Damages)
+                {
+                    damage.IsResist |= resist.Contains(damage.Type);
+                    damage.IsImmun |= race.Immuns.Contains(damage.Type);
+                    damage.IsVulner |= race.Vulners.Contains(damage.Type);
+                }
+                foreach (var language in CharacterData.CharacterLanguages.Where(i => race.RequiedLanguages.Contains(i.Id)))
+                {
+                    language.IsChecked = true;
+                }
+                foreach (var tool in CharacterData.Tools.Where(i => race.RequiedInstruments.Contains(i.Id)))
+                {
+                    tool.IsChecked = true;
+                }
+                CheckTypes(race.Weapons, race.Armors);
+                CharacterData.Skills = string.Join("\n", skills.Select(i => i.Name + ": " + i.Description));
+            }
+
+            var chosenClass = ClassesService.SelectedClass;
+            if (chosenClass != null)
+            {
+                CharacterData.AddClass(CharacterData.ClassList.First(i => i.Id == chosenClass.ID), 1);
+                foreach (var parameter in CharacterData.Parameters.Where(i => chosenClass.SaveThrows.Contains(i.PropertyType)))
+                {
+                    parameter.Proficiency = true;
+                }
+                CheckTypes(chosenClass.Weapons, chosenClass.Armors);
+                CharacterData.HitDiceFormula = chosenClass.HitDice;
+            }
+        }
+
+        private void CheckTypes(List<EquipmentTypes> weapons, List<EquipmentTypes> armors)
+        {
+            foreach (var type in CharacterData.WeaponTypes.Where(i => weapons.Contains(i.Type)).Concat(CharacterData.ArmorTypes.Where(i => armors.Contains(i.Type))))
+            {
+                type.IsChecked = true;
+            }
+        }
+
         // Private
         private void OpenChooseAvatar()
         {
