@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using CharacterCreator.Models;
+using CharacterCreator.Services;
 using Xunit;
 
 namespace CharacterCreator.Tests;
@@ -13,7 +14,7 @@ public class EditorStateCollection
 }
 
 [Collection("EditorState")]
-public class ProficiencyChainTests
+public class CharacterRulesTests
 {
     [Fact]
     public void ClassLevelsDriveProficiencyBonusSaveThrowAndAbility()
@@ -48,5 +49,37 @@ public class ProficiencyChainTests
         row.Level = 20;
         row.LevelUp.Execute(null);
         Assert.Equal(20, row.Level);
+    }
+
+    [Theory]
+    [InlineData(15, "+2")]
+    [InlineData(10, "0")]
+    [InlineData(9, "-1")]
+    [InlineData(8, "-1")]
+    public void ParameterModifierIsFlooredHalfOfValueOverTen(int value, string expected)
+    {
+        _ = new CurrentCharacterData();
+        var parameter = new Parameter();
+        parameter.SetType(PropertyType.DEX);
+
+        parameter.Value = value;
+
+        // Without proficiency the saving throw is the modifier alone.
+        Assert.Equal((expected, expected), (parameter.Modifier, parameter.SaveThrowValue));
+    }
+
+    [Fact]
+    public void ProfiencyBonusFollowsLevelAndIsZeroOutsideTheTable()
+    {
+        Assert.Equal(new[] { 2, 2, 3, 6, 0 }, new[] { 0, 4, 5, 20, 21 }.Select(ProfiencyBonus.GetBonus));
+    }
+
+    [Fact]
+    public void SpellSchoolNamesKnownIdsAndReturnsOthersUnchanged()
+    {
+        var schools = new SpellSchool();
+
+        Assert.Equal("Иллюзия", schools.GetSchool("3"));
+        Assert.Equal("9", schools.GetSchool("9"));
     }
 }
