@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -71,6 +72,13 @@ namespace CharacterCreator.Services.Import.Drivers
             CurrentCharacterData characterData = new CurrentCharacterData();
             characterData.SetDefaultValue();
 
+            // Lays a number of the file over a field when the file has it.
+            void SetNumber(Action<int> set, params string[] path)
+            {
+                var number = GetNumber(data, path);
+                if (number != null) set(number.Value);
+            }
+
             var name = GetText(data, "name", "value");
             if (name != null) characterData.Name = name;
             var race = GetText(data, "info", "race", "value");
@@ -89,16 +97,13 @@ namespace CharacterCreator.Services.Import.Drivers
                     characterData.AddClass(characterClass, GetNumber(data, "info", "level", "value") ?? 1);
                 }
             }
-            var experience = GetNumber(data, "info", "experience", "value");
-            if (experience != null) characterData.Experience = experience.Value;
+            SetNumber(v => characterData.Experience = v, "info", "experience", "value");
 
             foreach (var parameter in characterData.Parameters)
             {
                 var key = parameter.PropertyType.ToString().ToLower();
-                var score = GetNumber(data, "stats", key, "score");
-                if (score != null) parameter.Value = score.Value;
-                var save = GetNumber(data, "saves", key, "isProf");
-                if (save != null) parameter.Proficiency = save > 0;
+                SetNumber(v => parameter.Value = v, "stats", key, "score");
+                SetNumber(v => parameter.Proficiency = v > 0, "saves", key, "isProf");
             }
 
             foreach (var skill in skills)
@@ -110,25 +115,16 @@ namespace CharacterCreator.Services.Import.Drivers
                 }
             }
 
-            var number = GetNumber(data, "vitality", "hp-max", "value");
-            if (number != null) characterData.HitPoints = number.Value;
-            number = GetNumber(data, "vitality", "hp-current", "value");
-            if (number != null) characterData.CurrentHitPoints = number.Value;
-            number = GetNumber(data, "vitality", "hp-temp", "value");
-            if (number != null) characterData.TempHitPoints = number.Value;
-            number = GetNumber(data, "vitality", "speed", "value");
-            if (number != null) characterData.Speed = number.Value;
-            number = GetNumber(data, "vitality", "ac", "value");
-            if (number != null) characterData.Armor = number.Value;
+            SetNumber(v => characterData.HitPoints = v, "vitality", "hp-max", "value");
+            SetNumber(v => characterData.CurrentHitPoints = v, "vitality", "hp-current", "value");
+            SetNumber(v => characterData.TempHitPoints = v, "vitality", "hp-temp", "value");
+            SetNumber(v => characterData.Speed = v, "vitality", "speed", "value");
+            SetNumber(v => characterData.Armor = v, "vitality", "ac", "value");
             var hitDie = GetText(data, "vitality", "hit-die", "value");
             if (hitDie != null) characterData.HitDiceFormula = hitDie;
-
-            number = GetNumber(data, "coins", "cp", "value");
-            if (number != null) characterData.Copper = number.Value;
-            number = GetNumber(data, "coins", "sp", "value");
-            if (number != null) characterData.Silver = number.Value;
-            number = GetNumber(data, "coins", "gp", "value");
-            if (number != null) characterData.Gold = number.Value;
+            SetNumber(v => characterData.Copper = v, "coins", "cp", "value");
+            SetNumber(v => characterData.Silver = v, "coins", "sp", "value");
+            SetNumber(v => characterData.Gold = v, "coins", "gp", "value");
 
             if (data.TryGetProperty("weaponsList", out var weapons) && weapons.ValueKind == JsonValueKind.Array)
             {
