@@ -22,6 +22,7 @@ public class ServicesTests
         var race = new RaceData { Race = Races.Полурослик, SubRace = SubRace.Коренастый };
         race.Weapons.Add(EquipmentTypes.Daggers);
         race.Resist.Add(DamageType.Poison);
+        race.RequiedInstruments.Add("tools");
         race.Modifiers.Add(PropertyType.DEX, 2);
         race.AdditionalSkill.Add(new AdditionalSkill { Name = "Везучий" });
 
@@ -29,13 +30,16 @@ public class ServicesTests
         clone.SubRace = SubRace.НЕТ;
         clone.Weapons.Add(EquipmentTypes.Slings);
         clone.Resist.Clear();
+        clone.RequiedInstruments.Add("tinker");
         clone.Modifiers[PropertyType.DEX] = 1;
         clone.AdditionalSkill.Add(new AdditionalSkill { Name = "Храбрый" });
 
         Assert.Equal(("Полурослик Коренастый", "Полурослик"), (race.Name, clone.Name));
         Assert.Equal(new[] { EquipmentTypes.Daggers }, race.Weapons);
         Assert.Equal(new[] { DamageType.Poison }, race.Resist);
+        Assert.Equal(new[] { "tools" }, race.RequiedInstruments);
         Assert.Equal(2, race.Modifiers[PropertyType.DEX]);
         Assert.Single(race.AdditionalSkill);
+        Assert.StartsWith("Гном", new RaceData { Race = Races.Гном, SubRace = SubRace.Скальный }.Name);
     }
 }

@@ -131,7 +131,7 @@ namespace CharacterCreator.Services.Master
             // Only the warrior, monk, paladin and ranger set AlterMainProperty; every other class
             // leaves it at the value ClassData starts with.
             warrior.AlterMainProperty = PropertyType.DEX;
-            warrior.SaveThrows.Add(PropertyType.DEX);
+            warrior.SaveThrows.Add(PropertyType.STR);
             warrior.SaveThrows.Add(PropertyType.CON);
 
             Classes.Add(warrior);

@@ -114,13 +114,14 @@ namespace CharacterCreator.Services.Master
         public object Clone()
         {
             // MemberwiseClone also copies the cached description. Fields not replaced below keep
-            // the same reference, so RequiedInstruments, AdditionalModifiers, DragonLegacies and
+            // the same reference, so AdditionalModifiers, DragonLegacies and
             // SelectedLegacy stay shared with the original.
             RaceData clone = (RaceData)MemberwiseClone();
 
             clone.Weapons = new List<EquipmentTypes>(Weapons);
             clone.Armors = new List<EquipmentTypes>(Armors);
             clone.RequiedLanguages = new List<int>(RequiedLanguages);
+            clone.RequiedInstruments = new List<string>(RequiedInstruments);
             clone.Resist = new List<DamageType>(Resist);
             clone.Immuns = new List<DamageType>(Immuns);
             clone.Vulners = new List<DamageType>(Vulners);

@@ -218,7 +218,7 @@ namespace CharacterCreator.Services.Master
 			hd.AdditionalSkill.Add(new AdditionalSkill() { Name = "Наследие драконов", Description = "Вы получаете драконье наследие в зависимости от выбранного дракона предка." });
 			hd.AdditionalSkill.Add(new AdditionalSkill() { Name = "Оружие дыхания", Description = "Вы можете действием выдохнуть разрушительную энергию. Ваше наследие драконов определяет размер, форму и вид урона вашего выдоха.\r\nКогда вы используете оружие дыхания, все существа в зоне выдоха должны совершить спасбросок, вид которого определяется вашим наследием. Сложность этого спасброска равна 8 + ваш модификатор Телосложения + ваш бонус мастерства. Существа получают урона 2к6 в случае проваленного спасброска, или половину этого урона, если спасбросок был успешен." });
 			Races.Add(hd);
-			RaceData hdw = new RaceData() { Race = CharacterCreator.Models.Races.Дварф, SubRace = SubRace.НЕТ };
+			RaceData hdw = new RaceData() { Race = CharacterCreator.Models.Races.Гном, SubRace = SubRace.НЕТ };
 			hdw.Speed = 25;
 			hdw.Alignment = AlignmentType.LawfulGood;
 			hdw.DarkVisionRadius = 60;
@@ -248,7 +248,7 @@ namespace CharacterCreator.Services.Master
 			Races.Add(hdh);
 			// Speed, alignment, dark vision and language count are set in the initializer. The
 			// language ids, bonuses and traits are added afterwards.
-			RaceData ne = new RaceData() { Race = CharacterCreator.Models.Races.Эльф, SubRace = SubRace.НЕТ, Speed = 30, Alignment = AlignmentType.ChaoticGood, DarkVisionRadius = 60, DarkVision = true, LanguagesCount = 3};
+			RaceData ne = new RaceData() { Race = CharacterCreator.Models.Races.Полуэльф, SubRace = SubRace.НЕТ, Speed = 30, Alignment = AlignmentType.ChaoticGood, DarkVisionRadius = 60, DarkVision = true, LanguagesCount = 3};
             ne.RequiedLanguages.Add(12);
             ne.RequiedLanguages.Add(16);
 			ne.Modifiers.Add(PropertyType.CHA, 2);

@@ -124,6 +124,7 @@ namespace CharacterCreator.ViewModels.Master
         public void FillCharacter()
         {
             var race = RacesService.SelectedRace;
+            var skills = new List<AdditionalSkill>();
             if (race != null)
             {
                 CharacterData.Race = CharacterData.Races.FirstOrDefault(i => i.Name == race.Race.ToString());
@@ -137,7 +138,12 @@ namespace CharacterCreator.ViewModels.Master
                     CharacterData.Parameters.First(i => i.PropertyType == modifier.Key).Value += modifier.Value;
                 }
 
-                var skills = race.AdditionalSkill.ToList();
+                foreach (var ability in race.Abilities)
+                {
+                    CharacterData.Parameters.First(i => i.PropertyType == ability.Key).Abilities.First(i => i.FixedIndex == ability.Value).Proficiency = true;
+                }
+
+                skills.AddRange(race.AdditionalSkill);
                 var resist = race.Resist.ToList();
                 if (race.Race == Races.Драконорожденный && race.SelectedLegacy != null)
                 {
@@ -159,7 +165,6 @@ namespace CharacterCreator.ViewModels.Master
                     tool.IsChecked = true;
                 }
                 CheckTypes(race.Weapons, race.Armors);
-                CharacterData.Skills = string.Join("\n", skills.Select(i => i.Name + ": " + i.Description));
             }
 
             var chosenClass = ClassesService.SelectedClass;
@@ -172,7 +177,9 @@ namespace CharacterCreator.ViewModels.Master
                 }
                 CheckTypes(chosenClass.Weapons, chosenClass.Armors);
                 CharacterData.HitDiceFormula = chosenClass.HitDice;
+                skills.AddRange(chosenClass.AdditionalSkill);
             }
+            CharacterData.Skills = string.Join("\n", skills.Select(i => i.Name + ": " + i.Description));
         }
 
         private void CheckTypes(List<EquipmentTypes> weapons, List<EquipmentTypes> armors)
