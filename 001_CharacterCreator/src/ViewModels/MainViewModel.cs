@@ -344,6 +344,7 @@ namespace CharacterCreator.ViewModels
 
             character.Inspiration = CharacterData.Inspiration;
             character.EyeEnabled = CharacterData.EyeEnabled;
+            character.CellEyeValue = CharacterData.CellEyeValue;
             character.SeeInTheDark = CharacterData.SeeInTheDark;
             character.TwoHanded = CharacterData.TwoHanded;
 

@@ -15,10 +15,6 @@ namespace CharacterCreator.Services.Import.Drivers
     /// </summary>
     class DMHelpmateDriver : IImportDriver
     {
-        /// <summary>
-        /// Only ever appended to, never cleared, so messages pile up across repeated Import calls
-        /// on one instance.
-        /// </summary>
         private List<string> logList = new List<string>();
 
         public bool IsHaveErrors()
@@ -37,6 +33,7 @@ namespace CharacterCreator.Services.Import.Drivers
         /// </summary>
         public CurrentCharacterData Import()
         {
+            logList.Clear();
             OpenFileDialog openFile = new OpenFileDialog();
             openFile.DefaultExt = ".json";
             openFile.Filter = "Character sheet (.json)|*.json";
@@ -92,6 +89,7 @@ namespace CharacterCreator.Services.Import.Drivers
 
                 }
                 tmpInt = character.Alignment;
+                characterData.Alignment = characterData.Alignments.FirstOrDefault(i => (int)i.Type == tmpInt);
 
                 if (character.InstrumentsSelected != null)
                 {

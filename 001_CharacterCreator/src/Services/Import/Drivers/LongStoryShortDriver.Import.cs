@@ -57,6 +57,7 @@ namespace CharacterCreator.Services.Import.Drivers
         /// </summary>
         public CurrentCharacterData Import()
         {
+            logList.Clear();
             OpenFileDialog openFile = new OpenFileDialog();
             openFile.DefaultExt = ".json";
             openFile.Filter = "Long Story Short (.json)|*.json";
