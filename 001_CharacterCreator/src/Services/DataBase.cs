@@ -392,7 +392,7 @@ namespace CharacterCreator.Services
 
         public ObservableCollection<Ability> GetAbilities(PropertyType type)
         {
-            return new ObservableCollection<Ability>(abilities.Where(item => item.PropertyType == type).OrderBy(item => item.FixedIndex));
+            return new ObservableCollection<Ability>(abilities.Where(item => item.PropertyType == type).OrderBy(item => item.FixedIndex).Select(item => new Ability().SetAbility(item.Name, item.PropertyType, item.FixedIndex)));
         }
 
         public void SetCurrentCharacter(Character character)

@@ -169,7 +169,7 @@ namespace CharacterCreator.Services
             {
                 // Free-form entries are created without an Id, so they fall through to the name
                 // match below. Only the first matching record is removed.
-                var item = characterData.InventoryItems.Where(i => i.Id == SelectedInventoryItem.Id)
+                var item = characterData.InventoryItems.Where(i => SelectedInventoryItem.Id != null && i.Id == SelectedInventoryItem.Id)
                     .FirstOrDefault();
                 if( item == null)
                 {
@@ -181,6 +181,7 @@ namespace CharacterCreator.Services
                     characterData.InventoryItems.Remove(item);
                 }
                 InventoryContent.Remove(SelectedInventoryItem);
+                IsChanged?.Invoke();
             }
         }
 

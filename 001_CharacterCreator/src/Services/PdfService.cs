@@ -93,7 +93,7 @@ internal class PdfService
         nAcroField.ReadOnly = true;
 
         nAcroField = document.AcroForm.Fields["worldview"];
-        nAcroField.Value = new PdfString(EncodingHack(character.Alignment.Name));
+        nAcroField.Value = new PdfString(EncodingHack(character.Alignment?.Name ?? string.Empty));
         nAcroField.ReadOnly = true;
 
         nAcroField = document.AcroForm.Fields["cur_exp"];

@@ -34,7 +34,7 @@ namespace CharacterCreator.ViewModels
                 CharacterData = currentCharacterData;
                 // An imported character has no file yet, like a new one.
                 currentCharacterFile = null;
-                CharacterData.PropertyChanged += SomthingIsChanged;
+                SubscribeToChanges();
             }
         }
 
@@ -225,7 +225,12 @@ namespace CharacterCreator.ViewModels
             currentCharacterFile = null;
             CharacterData = character ?? new CurrentCharacterData();
             if (character is null) CharacterData.SetDefaultValue();
-            CharacterData.PropertyChanged += SomthingIsChanged;
+            SubscribeToChanges();
+        }
+
+        private void SubscribeToChanges()
+        {
+            CharacterData!.PropertyChanged += SomthingIsChanged;
             // Parameters and their abilities are subscribed one by one, so edits inside them also
             // set the unsaved flag.
             foreach (var item in CharacterData.Parameters)
@@ -494,7 +499,7 @@ namespace CharacterCreator.ViewModels
                 // LoadData runs before the change handler is attached, so changes it makes while
                 // rebuilding the character do not mark the project as unsaved.
                 CharacterData!.LoadData();
-                CharacterData!.PropertyChanged += SomthingIsChanged;
+                SubscribeToChanges();
             }
         }
 
@@ -519,6 +524,9 @@ namespace CharacterCreator.ViewModels
             }
             catch (System.Exception ex)
             {
+                // A half-read character made itself the current one, so the sheet's character
+                // becomes the current one again.
+                EditorState!.CurrentCharacter = CharacterData;
                 MessageBox.Show(ex.Message, "Ошибка загрузки", MessageBoxButton.OK);
             }
         }
