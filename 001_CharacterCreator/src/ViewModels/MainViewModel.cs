@@ -488,14 +488,14 @@ namespace CharacterCreator.ViewModels
         /// <param name="fileName">Путь до файла</param>
         public void LoadCharacter(string fileName)
         {
-            // The path is stored before reading, so later project saves go back to this file.
-            currentCharacterFile = fileName;
             System.Xml.Serialization.XmlSerializer ser = new(typeof(CurrentCharacterData));
             // With OpenOrCreate, a missing path is created as an empty file, and reading an empty
             // file throws. The caller's catch shows the message.
-            using (FileStream fs = new(currentCharacterFile, FileMode.OpenOrCreate))
+            using (FileStream fs = new(fileName, FileMode.OpenOrCreate))
             {
                 CharacterData = ser.Deserialize(fs) as CurrentCharacterData;
+                // The path is stored once the character is read, so later project saves go back to this file.
+                currentCharacterFile = fileName;
                 // LoadData runs before the change handler is attached, so changes it makes while
                 // rebuilding the character do not mark the project as unsaved.
                 CharacterData!.LoadData();
