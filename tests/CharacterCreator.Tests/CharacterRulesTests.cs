@@ -58,9 +58,11 @@ public class CharacterRulesTests
     [InlineData(8, "-1")]
     public void ParameterModifierIsFlooredHalfOfValueOverTen(int value, string expected)
     {
-        _ = new CurrentCharacterData();
+        // A parameter may be typed while no character is current; it attaches to the next one.
+        EditorState.GetInstance().CurrentCharacter = null;
         var parameter = new Parameter();
         parameter.SetType(PropertyType.DEX);
+        _ = new CurrentCharacterData();
 
         parameter.Value = value;
 

@@ -148,9 +148,10 @@ namespace CharacterCreator.Models
 			PropertyType = type;
 			Name = this.PropertyType.ToString();
 			// Value 10 means modifier 0. This assignment may already attach the character through
-			// UpdateProficiencyBonus, so the check below avoids subscribing twice.
+			// UpdateProficiencyBonus, so the check below avoids subscribing twice. While no character
+			// is current, UpdateProficiencyBonus attaches the next one.
 			Value = 10;
-			if (character == null)
+			if (character == null && EditorState.GetInstance().CurrentCharacter != null)
 			{
 				character = EditorState.GetInstance().CurrentCharacter;
 				character.PropertyChanged += CharacterPropertyChanged;
