@@ -139,23 +139,24 @@ namespace CharacterCreator.Services
         {
             if (SelectedItem != null)
             {
-                var addedItem = SelectedItem;
-                // The catalogue entry itself is added, not a copy, so its Count changes reach the
-                // handler below. The stored record starts at Count 1.
+                var addedItem = new DisplayedItem() { Name = SelectedItem.Name, Type = SelectedItem.Type, Id = SelectedItem.Id };
+                // A copy of the catalogue entry is added, so the same item added twice keeps two
+                // counts. The stored record starts at Count 1.
                 InventoryContent.Add(addedItem);
-                characterData.InventoryItems.Add(new InventoryItem()
+                var inventoryItem = new InventoryItem()
                 {
                     Count = 1,
                     Id = addedItem.Id
-                });
+                };
+                characterData.InventoryItems.Add(inventoryItem);
                 
                 IsChanged?.Invoke();
                 
-                // Any property change copies Count into the first stored record with this Id and
-                // raises IsChanged.
+                // Any property change copies Count into this entry's own record and raises
+                // IsChanged.
                 addedItem.PropertyChanged += (sender, e) =>
                 {
-                    characterData.InventoryItems.Where(i => i.Id == addedItem.Id).First().Count = addedItem.Count;
+                    inventoryItem.Count = addedItem.Count;
                     
                     IsChanged?.Invoke();
 
@@ -167,14 +168,9 @@ namespace CharacterCreator.Services
         {
             if (SelectedInventoryItem != null)
             {
-                // Free-form entries are created without an Id, so they fall through to the name
-                // match below. Only the first matching record is removed.
-                var item = characterData.InventoryItems.Where(i => SelectedInventoryItem.Id != null && i.Id == SelectedInventoryItem.Id)
-                    .FirstOrDefault();
-                if( item == null)
-                {
-                    item = characterData.InventoryItems.Where(i => i.SimpleItem == SelectedInventoryItem.Name).FirstOrDefault();
-                }
+                // Entries and records are added and removed together, so an entry's place in the
+                // inventory is its record's place, even for two entries of one item or name.
+                var item = characterData.InventoryItems[InventoryContent.IndexOf(SelectedInventoryItem)];
 
                 if (item != null)
                 {
@@ -196,7 +192,7 @@ namespace CharacterCreator.Services
             if (SelectedItem != null)
             {
                 AddItemToInventory();
-                SelectedItem.Count = count;
+                InventoryContent.Last().Count = count;
                 
             }
             return SelectedItem != null;
