@@ -167,7 +167,7 @@ namespace CharacterCreator.Services.Master
 			ren.DarkVisionRadius = 120;
 			ren.AdditionalSkill.Add(new AdditionalSkill() { Name = "Чувствительность к солнцу", Description = "Вы совершаете с помехой броски атаки и проверки Мудрости (Внимательность), основанные на зрении, если вы, цель вашей атаки или изучаемый предмет расположены на прямом солнечном свете." });
 			ren.Weapons.Add(EquipmentTypes.Rapiers);
-			ren.Weapons.Add(EquipmentTypes.LongSword);
+			ren.Weapons.Add(EquipmentTypes.ShortSword);
 			ren.Weapons.Add(EquipmentTypes.HandCrossbows);
 
 			Races.Add(ree);
