@@ -39,7 +39,7 @@ namespace CharacterCreator.Models
 				if (modifierValue > 0)
 				{
 					modifierValue /= 2;
-					this.Modifier = "+";
+					this.Modifier = modifierValue > 0 ? "+" : "";
 					absoluteValue = modifierValue;
 				}
 				else if (modifierValue < 0)
