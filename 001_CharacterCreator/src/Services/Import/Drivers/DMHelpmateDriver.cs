@@ -170,6 +170,11 @@ namespace CharacterCreator.Services.Import.Drivers
                     // Matched by the enum member name of PropertyType, so the sheet's Name has to
                     // spell it exactly.
                     var charParam = characterData.Parameters.Where(i => i.PropertyType.ToString() == parameter.Name).FirstOrDefault();
+                    if (charParam == null)
+                    {
+                        logList.Add(string.Format("Не найдена характеристика: {0}", parameter.Name));
+                        continue;
+                    }
                     charParam.Value = parameter.Value;
                     charParam.Proficiency = parameter.Proficiency;
                     // Abilities are positional: the i-th entry in the sheet sets the ability whose
