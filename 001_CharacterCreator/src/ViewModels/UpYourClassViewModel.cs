@@ -49,5 +49,13 @@ namespace CharacterCreator.ViewModels
         {
             Points = actualLevel - Character.Level;
         }
+
+        /// <summary>
+        /// Detaches from the shared character when the window closes.
+        /// </summary>
+        public void Release()
+        {
+            Character.PropertyChanged -= characterUpdated;
+        }
     }
 }

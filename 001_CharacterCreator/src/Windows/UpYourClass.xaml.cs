@@ -28,6 +28,7 @@ public partial class UpYourClass : Window
     private void Window_Closed(object sender, EventArgs e)
     {
         UIHelper.ClearEffect();
+        dataContext.Release();
     }
 
     /// <summary>
