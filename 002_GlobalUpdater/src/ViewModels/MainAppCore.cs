@@ -249,7 +249,7 @@ namespace GlobalUpdater.ViewModels
                         arg.Append(f.RealName);
                         FirstStatusBar = arg.ToString();
                         LocalPath2 = LocalPath;
-                        from = RemotePath + f.RealName;
+                        from = Path.Combine(RemotePath, f.RealName);
                         LocalPath2 = Path.Combine(LocalPath2, f.RealName);
                         await MultyCopyFileAsync(from, LocalPath2);
                         int c = SecondProgress;
