@@ -118,6 +118,8 @@ namespace GlobalUpdater.ViewModels
             {
                 return update ?? (update = new RelayCommand((obj) =>
                 {
+                    // One update at a time: the button stays off while the copy runs.
+                    MainButtonEnabled = false;
                     Task.Run(StartCopy);
                 }));
             }
