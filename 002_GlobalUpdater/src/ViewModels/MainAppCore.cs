@@ -149,17 +149,27 @@ namespace GlobalUpdater.ViewModels
         private async Task GetUpdateFileAsync()
         {
             string fileContent;
-            if (Properties.Settings.Default.TypeOFDownload == 0)
+            try
             {
-                fileContent = File.ReadAllText(RemotePath + "/list.json", Encoding.UTF8).Replace("\n", " ");
-                CheckUpdates(fileContent);
+                if (Properties.Settings.Default.TypeOFDownload == 0)
+                {
+                    fileContent = File.ReadAllText(RemotePath + "/list.json", Encoding.UTF8).Replace("\n", " ");
+                    CheckUpdates(fileContent);
+                }
+                else
+                {
+                    await CopyFileHTTPAsync(RemotePath + "list.json", "list.j");
+                    fileContent = File.ReadAllText("list.j", Encoding.UTF8).Replace("\n", " ");
+                    CheckUpdates(fileContent);
+                    File.Delete("list.j");
+                }
             }
-            else
+            catch (Exception ex)
             {
-                await CopyFileHTTPAsync(RemotePath + "list.json", "list.j");
-                fileContent = File.ReadAllText("list.j", Encoding.UTF8).Replace("\n", " ");
-                CheckUpdates(fileContent);
-                File.Delete("list.j");
+                // A missing or unreadable list ends the search instead of leaving it spinning.
+                Logger.Log(@"[ОШИБКА ОБНОВЛЕНИЯ] " + ex.Message);
+                FirstStatusBar = "Не удалось проверить обновления. Подробности в лог файле.";
+                IsIndeterminate = false;
             }
         }
 
