@@ -178,8 +178,8 @@ namespace GlobalUpdater.ViewModels
             UpdatesPropetries = Newtonsoft.Json.Linq.JObject.Parse(fileContent);
             fList = new List<FilesForUpdate>();
             NewVersion = (string)UpdatesPropetries.Version;
-            int currentV = int.Parse(Properties.Settings.Default.CurrentVersion.Replace(".", ""));
-            int newV = int.Parse(this.NewVersion.Replace(".", ""));
+            Version currentV = Version.Parse(Properties.Settings.Default.CurrentVersion);
+            Version newV = Version.Parse(this.NewVersion);
             try
             {
                 if (newV > currentV)
