@@ -274,6 +274,13 @@ namespace GlobalUpdater.ViewModels
                     }
                 }
 
+                if (haveErrors)
+                {
+                    // A failed download leaves the running program and its files as they are.
+                    FirstStatusBar = "Скачивание завершено с ошибками. Подробности в лог файле.";
+                    return;
+                }
+
                 FirstStatusBar = "Закрытие приложения";
                 CloseApplication();
 
