@@ -206,6 +206,7 @@ namespace GlobalUpdater.ViewModels
             catch (Exception ex)
             {
                 Logger.Log(@"[ОШИБКА ОБНОВЛЕНИЯ] " + ex.Message);
+                FirstStatusBar = "Не удалось проверить обновления. Подробности в лог файле.";
             }
             IsIndeterminate = false;
         }
