@@ -20,7 +20,7 @@ namespace CharacterCreator.Services
     {
         Dictionary<InventoryItemType, string> pathes;
 
-        #region Songalton
+        #region Singleton
         static DataBase instance;
 
         #endregion
@@ -261,12 +261,12 @@ namespace CharacterCreator.Services
         /// </summary>
         public void LoadFileDataBase(string path)
         {
-            var narnseta = Assembly.LoadFile(path);
+            var assembly = Assembly.LoadFile(path);
 
-            if (narnseta != null) 
+            if (assembly != null) 
             {
                 System.Resources.ResourceManager resManager
-                    = new System.Resources.ResourceManager("DanBag.Properties.Resources", narnseta);
+                    = new System.Resources.ResourceManager("DanBag.Properties.Resources", assembly);
                 System.Globalization.CultureInfo culture
                     = System.Globalization.CultureInfo.InvariantCulture;
 
@@ -280,11 +280,11 @@ namespace CharacterCreator.Services
 
                 spells = JsonSerializer.Deserialize<ObservableCollection<Spell>>(jsonString);
 
-                var schoool = new SpellSchool();
+                var schools = new SpellSchool();
 
                 foreach (var item in spells)
                 {
-                    item.School = schoool.GetSchool(item.School);
+                    item.School = schools.GetSchool(item.School);
                     // Table markup is turned into separators before the generic tag strip, which
                     // would otherwise remove it with nothing in its place. For example
                     // "<tr><td>a</td><td>b</td></tr>" becomes " •<td>a <td>b \n" and then " •a b
@@ -409,13 +409,13 @@ namespace CharacterCreator.Services
         {
             // Enum.ToObject accepts any integer. A value outside the nine keys below makes the
             // dictionary lookup throw KeyNotFoundException.
-            AlignmentType foo = (AlignmentType)Enum.ToObject(typeof(AlignmentType), aligmentIndex);
-            return aligments[foo];
+            AlignmentType type = (AlignmentType)Enum.ToObject(typeof(AlignmentType), aligmentIndex);
+            return aligments[type];
         }
 
-        public string GetAligment(AlignmentType foo)
+        public string GetAligment(AlignmentType type)
         {
-            return aligments[foo];
+            return aligments[type];
         }
 
         public ObservableCollection<Alignment> GetAllAligments()
@@ -604,12 +604,12 @@ namespace CharacterCreator.Services
         /// </summary>
         public List<EquipmentType> GetTools()
         {
-            var resutl = new List<EquipmentType>();
+            var result = new List<EquipmentType>();
             foreach (var item in tools)
             {
-                resutl.Add(new EquipmentType { Name = item.Name, IsChecked = false, Id = item.Id });
+                result.Add(new EquipmentType { Name = item.Name, IsChecked = false, Id = item.Id });
             }
-            return resutl;
+            return result;
         }
     }
 }
