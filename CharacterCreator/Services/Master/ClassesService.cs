@@ -191,22 +191,22 @@ namespace CharacterCreator.Services.Master
 
             Classes.Add(priest);
 
-            ClassData sorcerer = new ClassData();
+            ClassData warlock = new ClassData();
 
-            sorcerer.Type = CharacterCreator.Services.Master.Classes.Колдун;
-            sorcerer.Weapons.Add(EquipmentTypes.SimpleWeapon);
-            sorcerer.Armors.Add(EquipmentTypes.LightArmor);
-            sorcerer.HitDice = "d8";
-            sorcerer.MainProperty = PropertyType.CHA;
-            sorcerer.SaveThrows.Add(PropertyType.CHA);
-            sorcerer.SaveThrows.Add(PropertyType.WIS);
+            warlock.Type = CharacterCreator.Services.Master.Classes.Колдун;
+            warlock.Weapons.Add(EquipmentTypes.SimpleWeapon);
+            warlock.Armors.Add(EquipmentTypes.LightArmor);
+            warlock.HitDice = "d8";
+            warlock.MainProperty = PropertyType.CHA;
+            warlock.SaveThrows.Add(PropertyType.CHA);
+            warlock.SaveThrows.Add(PropertyType.WIS);
 
-            Classes.Add(sorcerer);
+            Classes.Add(warlock);
             
             ClassData monk = new ClassData();
 
             // The monk adds no armour, so ClassArmor comes out as an empty string for it; the
-            // wizard and the enchanter behave the same way.
+            // wizard and the sorcerer behave the same way.
             monk.Type = CharacterCreator.Services.Master.Classes.Монах;
             monk.Weapons.Add(EquipmentTypes.SimpleWeapon);
             monk.Weapons.Add(EquipmentTypes.ShortSword);
@@ -263,19 +263,19 @@ namespace CharacterCreator.Services.Master
             ranger.SaveThrows.Add(PropertyType.STR);
             Classes.Add(ranger);
 
-            ClassData enchanter = new ClassData();
+            ClassData sorcerer = new ClassData();
 
-            enchanter.Type = CharacterCreator.Services.Master.Classes.Чародей;
-            enchanter.Weapons.Add(EquipmentTypes.BattleStaves);
-            enchanter.Weapons.Add(EquipmentTypes.Dart);
-            enchanter.Weapons.Add(EquipmentTypes.Daggers);
-            enchanter.Weapons.Add(EquipmentTypes.LightCrossbows);
-            enchanter.Weapons.Add(EquipmentTypes.Slings);
-            enchanter.HitDice = "d6";
-            enchanter.MainProperty = PropertyType.CHA;
-            enchanter.SaveThrows.Add(PropertyType.CON);
-            enchanter.SaveThrows.Add(PropertyType.CHA);
-            Classes.Add(enchanter);
+            sorcerer.Type = CharacterCreator.Services.Master.Classes.Чародей;
+            sorcerer.Weapons.Add(EquipmentTypes.BattleStaves);
+            sorcerer.Weapons.Add(EquipmentTypes.Dart);
+            sorcerer.Weapons.Add(EquipmentTypes.Daggers);
+            sorcerer.Weapons.Add(EquipmentTypes.LightCrossbows);
+            sorcerer.Weapons.Add(EquipmentTypes.Slings);
+            sorcerer.HitDice = "d6";
+            sorcerer.MainProperty = PropertyType.CHA;
+            sorcerer.SaveThrows.Add(PropertyType.CON);
+            sorcerer.SaveThrows.Add(PropertyType.CHA);
+            Classes.Add(sorcerer);
 
             // Each class carries the Id of the same class in the database's list, where Жрец is
             // named Клерик.
