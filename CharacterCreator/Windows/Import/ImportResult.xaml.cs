@@ -29,13 +29,13 @@ namespace CharacterCreator.Windows.Import
 
         async void Button_Click(object sender, RoutedEventArgs e)
         {
-            DoubleAnimation da = new()
+            DoubleAnimation fadeOut = new()
             {
                 From = 1,
                 To = 0,
                 Duration = TimeSpan.FromMilliseconds(200),
             };
-            ContentGrid.BeginAnimation(OpacityProperty, da);
+            ContentGrid.BeginAnimation(OpacityProperty, fadeOut);
 
             // This wait matches the 200 ms fade, so the content is gone before Close. Change both
             // values together.
@@ -52,14 +52,14 @@ namespace CharacterCreator.Windows.Import
                 return;
             _loaded = true;
 
-            DoubleAnimation da = new()
+            DoubleAnimation opacityAnimation = new()
             {
                 From = 0,
                 To = 1,
                 Duration = TimeSpan.FromMilliseconds(100),
             };
 
-            DoubleAnimation da2 = new()
+            DoubleAnimation scaleAnimation = new()
             {
                 From = 0.5,
                 To = 1,
@@ -67,10 +67,10 @@ namespace CharacterCreator.Windows.Import
             };
             // One animation drives both axes, so the window grows evenly from half size to full
             // size.
-            WindowScale.BeginAnimation(ScaleTransform.ScaleXProperty, da2);
-            WindowScale.BeginAnimation(ScaleTransform.ScaleYProperty, da2);
+            WindowScale.BeginAnimation(ScaleTransform.ScaleXProperty, scaleAnimation);
+            WindowScale.BeginAnimation(ScaleTransform.ScaleYProperty, scaleAnimation);
 
-            ContentGrid.BeginAnimation(OpacityProperty, da);
+            ContentGrid.BeginAnimation(OpacityProperty, opacityAnimation);
         }
 
         private void Window_Closed(object sender, EventArgs e)
