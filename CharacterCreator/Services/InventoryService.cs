@@ -79,7 +79,7 @@ namespace CharacterCreator.Services
         /// lookups take the first match, so an Id repeated across categories resolves to the
         /// earlier category.
         /// </summary>
-        public InventoryService(CurrentCharacterData caracterData)
+        public InventoryService(CurrentCharacterData characterData)
         {
             dataBase = DataBase.GetInstance();
             foreach (var weapon in dataBase.weapons)
@@ -131,7 +131,7 @@ namespace CharacterCreator.Services
 
             // Until a search replaces DisplayedItems, both fields refer to one collection.
             allItems = DisplayedItems;
-            characterData = caracterData;
+            this.characterData = characterData;
 
         }
 
