@@ -46,8 +46,7 @@ namespace CharacterCreator.Models
 				{
 					// Integer division truncates toward zero, so -1 / 2 would give 0. Flooring
 					// through float gives the required -1.
-					float tempMod = modifierValue / 2f;
-					modifierValue = (int)Math.Floor(tempMod);
+					modifierValue = (int)Math.Floor(modifierValue / 2f);
 					this.Modifier = "-";
 					absoluteValue = Math.Abs(modifierValue);
 				}

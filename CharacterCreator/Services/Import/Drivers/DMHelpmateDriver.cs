@@ -47,7 +47,7 @@ namespace CharacterCreator.Services.Import.Drivers
                 {
                     ReadCommentHandling = JsonCommentHandling.Skip,
                 };
-                CharacterCreator.Services.Import.Importers.DMHelpmate.Classes.Character character = JsonSerializer.Deserialize<CharacterCreator.Services.Import.Importers.DMHelpmate.Classes.Character>(jsonString, options);
+                var character = JsonSerializer.Deserialize<Importers.DMHelpmate.Classes.Character>(jsonString, options);
                 CurrentCharacterData characterData = new CurrentCharacterData();
                 // Defaults are applied before anything is copied, so the sheet's values overwrite
                 // them and not the other way round.
@@ -82,14 +82,12 @@ namespace CharacterCreator.Services.Import.Drivers
                 characterData.TwoHanded = character.TwoHanded;
                 // Compared with the integer value of each parameter's PropertyType. A key of 0 or
                 // less leaves SaveThrow as set by the defaults.
-                var tmpInt = character.SelectedSaveThrowKey;
-                if (tmpInt > 0)
+                if (character.SelectedSaveThrowKey > 0)
                 {
-                    characterData.SaveThrow = characterData.Parameters.Where(i => (int)i.PropertyType == tmpInt).FirstOrDefault();
+                    characterData.SaveThrow = characterData.Parameters.Where(i => (int)i.PropertyType == character.SelectedSaveThrowKey).FirstOrDefault();
 
                 }
-                tmpInt = character.Alignment;
-                characterData.Alignment = characterData.Alignments.FirstOrDefault(i => (int)i.Type == tmpInt);
+                characterData.Alignment = characterData.Alignments.FirstOrDefault(i => (int)i.Type == character.Alignment);
 
                 if (character.InstrumentsSelected != null)
                 {
@@ -105,7 +103,6 @@ namespace CharacterCreator.Services.Import.Drivers
                     }
                 }
 
-                tmpInt = character.SizeIndex;
                 // Matched by the integer value of the size type, e.g. SizeIndex 3 selects the size
                 // whose Type casts to 3.
                 characterData.SelectedSize = characterData.Sizes.Where(i => (int)i.Type == character.SizeIndex).First();
