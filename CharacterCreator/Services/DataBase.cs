@@ -407,9 +407,9 @@ namespace CharacterCreator.Services
 
         public string GetAligment(int aligmentIndex)
         {
-            // Enum.ToObject accepts any integer. A value outside the nine keys below makes the
+            // Any integer casts to AlignmentType. A value outside the nine keys below makes the
             // dictionary lookup throw KeyNotFoundException.
-            AlignmentType type = (AlignmentType)Enum.ToObject(typeof(AlignmentType), aligmentIndex);
+            AlignmentType type = (AlignmentType)aligmentIndex;
             return aligments[type];
         }
 

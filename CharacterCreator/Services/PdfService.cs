@@ -347,8 +347,7 @@ internal class PdfService
         // template file is never overwritten by this method.
         if (saveFileDialog.ShowDialog() == true)
         {
-            string filename = saveFileDialog.FileName;
-            document.Save(filename);
+            document.Save(saveFileDialog.FileName);
         }
     }
 
@@ -359,12 +358,12 @@ internal class PdfService
     private void setAbility(Ability ability, PdfDocument document)
     {
         PdfAcroField nAcroField;
-        nAcroField = document.AcroForm.Fields[ability.Name.ToString() + "_sd_v"];
+        nAcroField = document.AcroForm.Fields[ability.Name + "_sd_v"];
         nAcroField.Value = new PdfString(ability.ValueBonus);
         nAcroField.ReadOnly = true;
 
         // The cast throws if the template field under that name is not a checkbox.
-        PdfCheckBoxField nCheckBox = (PdfCheckBoxField)document.AcroForm.Fields[ability.Name.ToString() + "_sd"];
+        PdfCheckBoxField nCheckBox = (PdfCheckBoxField)document.AcroForm.Fields[ability.Name + "_sd"];
         // The box is only ever set, never cleared, so a non-proficient ability keeps the
         // template's default state.
         if (ability.Proficiency)
@@ -384,7 +383,7 @@ internal class PdfService
         PdfAcroField nAcroField;
 
         nAcroField = document.AcroForm.Fields[bonusKey];
-        nAcroField.Value = new PdfString(parameter.Modifier.ToString());
+        nAcroField.Value = new PdfString(parameter.Modifier);
         nAcroField.ReadOnly = true;
 
         nAcroField = document.AcroForm.Fields[valueKey];

@@ -388,15 +388,15 @@ namespace CharacterCreator.ViewModels
             {
                 if (damage.IsResist)
                 {
-                    resList.Add(((int)(damage.Type!)).ToString());
+                    resList.Add(((int)damage.Type).ToString());
                 }
                 if (damage.IsVulner)
                 {
-                    vulnList.Add(((int)(damage.Type!)).ToString());
+                    vulnList.Add(((int)damage.Type).ToString());
                 }
                 if (damage.IsImmun)
                 {
-                    immList.Add(((int)(damage.Type!)).ToString());
+                    immList.Add(((int)damage.Type).ToString());
                 }
             }
             character.DamageResist = string.Join('|', resList);
@@ -466,7 +466,7 @@ namespace CharacterCreator.ViewModels
                     WriteIndented = true
                 };
                 editorState!.Status = "Подготовка файла";
-                string json = (System.Text.Json.JsonSerializer.Serialize(character, options));
+                string json = System.Text.Json.JsonSerializer.Serialize(character, options);
                 editorState!.Status = "Сохранение файла";
                 using StreamWriter sw = new(path);
                 sw.Write(json);
