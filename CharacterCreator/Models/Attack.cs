@@ -91,9 +91,9 @@ namespace CharacterCreator.Models
             {
                 val += character.ProfiencyBonus;
             }
-            // A PropertyType of 0 counts as no parameter, so only the proficiency and weapon
+            // A PropertyType of None counts as no parameter, so only the proficiency and weapon
             // bonuses are summed.
-            if (SelectedParameter != null && SelectedParameter.PropertyType != 0)
+            if (SelectedParameter != null && SelectedParameter.PropertyType != PropertyType.None)
             {
                 // The modifier comes from the current character's own parameter of that type, not
                 // from the selected list entry.

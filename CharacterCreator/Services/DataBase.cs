@@ -328,11 +328,11 @@ namespace CharacterCreator.Services
         internal ObservableCollection<Parameter> GetParametersForCharacter()
         {
             var result = new ObservableCollection<Parameter>();
-            // The enum member whose integer value is 0 is skipped here, and GetAllParameters keeps
+            // PropertyType.None is skipped here, and GetAllParameters keeps
             // it. That is the only difference between the two methods.
             foreach (var type in Enum.GetValues(typeof(PropertyType)))
             {
-                if ((int)type != 0)
+                if ((PropertyType)type != PropertyType.None)
                 {
                     var item = new Parameter();
                     item.SetType((PropertyType)type);

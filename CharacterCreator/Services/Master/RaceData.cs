@@ -15,7 +15,7 @@ namespace CharacterCreator.Services.Master
         public Races Race { get; set; }
         public SubRace SubRace { get; set; }
         /// <summary>
-        /// A SubRace of 0 means none, and then only the race name is shown. Otherwise the result is
+        /// A SubRace of НЕТ means none, and then only the race name is shown. Otherwise the result is
         /// "&lt;race&gt; &lt;subrace&gt;", built from the enum member names.
         /// </summary>
         public string Name
@@ -23,7 +23,7 @@ namespace CharacterCreator.Services.Master
             get 
             {
                 string name = Race.ToString();
-                if (SubRace != 0) name += " " + SubRace.ToString();
+                if (SubRace != SubRace.НЕТ) name += " " + SubRace.ToString();
                 
                 return name; 
             }
@@ -39,7 +39,7 @@ namespace CharacterCreator.Services.Master
                 if (description == string.Empty)
                 {
                     description = Race.AsString(EnumFormat.Description);
-                    if (SubRace != 0)
+                    if (SubRace != SubRace.НЕТ)
                     {
                         description += "\n";
                         description += SubRace.AsString(EnumFormat.Description);
