@@ -79,7 +79,7 @@ namespace CharacterCreator.Services.Master
         public int InstrumentsCount = 0;
         public int ExternalHP = 0;
 
-        public int PlotCount = 0;
+        public int CantripCount = 0;
 
 
         private ObservableCollection<DragonLegacy> dragonLegacies = new ObservableCollection<DragonLegacy>();

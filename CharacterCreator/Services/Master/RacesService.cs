@@ -144,7 +144,7 @@ namespace CharacterCreator.Services.Master
 			RaceData ren = (RaceData)ree.Clone();
 			reh.SubRace = SubRace.Высший;
 			reh.Modifiers.Add(PropertyType.INT, 1);
-			reh.PlotCount = 1;
+			reh.CantripCount = 1;
 			reh.Weapons.Add(EquipmentTypes.LongBows);
 			reh.Weapons.Add(EquipmentTypes.ShortBows);
 			reh.Weapons.Add(EquipmentTypes.LongSword);
