@@ -58,7 +58,7 @@ namespace CharacterCreator.Services.Master
 				foreach (var property in SelectedRace.AdditionalModifiers)
 				{
 					StringBuilder str = new StringBuilder();
-					// Choosable bonuses print the key as it is, so the entry (2, 1) added for ne
+					// Choosable bonuses print the key as it is, so the entry (2, 1) added for halfElf
 					// shows as "2 на +1 по выбору".
 					str.Append(property.Key);
 					str.Append(" на +");
@@ -94,190 +94,190 @@ namespace CharacterCreator.Services.Master
             Races = new ObservableCollection<RaceData>();
 			// Each RaceData is one race and subrace pair. The order of the Races.Add calls is the
 			// order of the collection.
-			RaceData rd = new RaceData() { Race = CharacterCreator.Models.Races.Дварф, SubRace = SubRace.Горный };
-			rd.Speed = 25;
-			rd.Resist.Add(DamageType.Poison);
-			rd.Modifiers.Add(PropertyType.CON, 2);
-			rd.DarkVision = true;
-			rd.DarkVisionRadius = 60;
-			rd.Weapons.Add(EquipmentTypes.WarHammers);
-			rd.Weapons.Add(EquipmentTypes.LightHammer);
-			rd.Weapons.Add(EquipmentTypes.HandAxes);
-			rd.Weapons.Add(EquipmentTypes.WarAxes);
-			rd.LanguagesCount = 2;
-			rd.RequiedLanguages.Add(12);
-			rd.RequiedLanguages.Add(14);
-			rd.AdditionalSkill.Add(new AdditionalSkill() { Name = "Дварфская устойчивость", Description = "Вы совершаете с преимуществом спасброски от яда, и вы получаете сопротивление к урону ядом" });
-			rd.AdditionalSkill.Add(new AdditionalSkill() { Name = "Знание камня", Description = "Если вы совершаете проверку Интеллекта (История), связанную с происхождением работы по камню, вы считаетесь владеющим навыком История, и добавляете к проверке удвоенный бонус мастерства вместо обычного." });
-            rd.Alignment = AlignmentType.LawfulGood;
+			RaceData mountainDwarf = new RaceData() { Race = CharacterCreator.Models.Races.Дварф, SubRace = SubRace.Горный };
+			mountainDwarf.Speed = 25;
+			mountainDwarf.Resist.Add(DamageType.Poison);
+			mountainDwarf.Modifiers.Add(PropertyType.CON, 2);
+			mountainDwarf.DarkVision = true;
+			mountainDwarf.DarkVisionRadius = 60;
+			mountainDwarf.Weapons.Add(EquipmentTypes.WarHammers);
+			mountainDwarf.Weapons.Add(EquipmentTypes.LightHammer);
+			mountainDwarf.Weapons.Add(EquipmentTypes.HandAxes);
+			mountainDwarf.Weapons.Add(EquipmentTypes.WarAxes);
+			mountainDwarf.LanguagesCount = 2;
+			mountainDwarf.RequiedLanguages.Add(12);
+			mountainDwarf.RequiedLanguages.Add(14);
+			mountainDwarf.AdditionalSkill.Add(new AdditionalSkill() { Name = "Дварфская устойчивость", Description = "Вы совершаете с преимуществом спасброски от яда, и вы получаете сопротивление к урону ядом" });
+			mountainDwarf.AdditionalSkill.Add(new AdditionalSkill() { Name = "Знание камня", Description = "Если вы совершаете проверку Интеллекта (История), связанную с происхождением работы по камню, вы считаетесь владеющим навыком История, и добавляете к проверке удвоенный бонус мастерства вместо обычного." });
+            mountainDwarf.Alignment = AlignmentType.LawfulGood;
 
-            // The clone is taken here. The STR bonus and armour below are added to rd only after
+            // The clone is taken here. The STR bonus and armour below are added to mountainDwarf only after
             // this point.
-            RaceData rdh = (RaceData)rd.Clone();
-			rdh.Modifiers.Add(PropertyType.WIS, 1);
-			rdh.SubRace = SubRace.Холмовой;
-			rdh.ExternalHP = 1;
-			rdh.AdditionalSkill.Add(new AdditionalSkill() { Name = "Дварфская выдержка", Description = "Максимальное значение ваших хитов увеличивается на 1, и вы получаете 1 дополнительный хит с каждым новым уровнем" });
-			rd.Modifiers.Add(PropertyType.STR, 2);
+            RaceData hillDwarf = (RaceData)mountainDwarf.Clone();
+			hillDwarf.Modifiers.Add(PropertyType.WIS, 1);
+			hillDwarf.SubRace = SubRace.Холмовой;
+			hillDwarf.ExternalHP = 1;
+			hillDwarf.AdditionalSkill.Add(new AdditionalSkill() { Name = "Дварфская выдержка", Description = "Максимальное значение ваших хитов увеличивается на 1, и вы получаете 1 дополнительный хит с каждым новым уровнем" });
+			mountainDwarf.Modifiers.Add(PropertyType.STR, 2);
 
-			rd.Armors.Add(EquipmentTypes.LightArmor);
-			rd.Armors.Add(EquipmentTypes.MiddleArmor);
+			mountainDwarf.Armors.Add(EquipmentTypes.LightArmor);
+			mountainDwarf.Armors.Add(EquipmentTypes.MiddleArmor);
 			
 			// The hill variant is added ahead of the mountain one.
-			Races.Add(rdh);
-			Races.Add(rd);
+			Races.Add(hillDwarf);
+			Races.Add(mountainDwarf);
 
-			RaceData ree = new RaceData() { Race = CharacterCreator.Models.Races.Эльф, SubRace = SubRace.Лесной };
-			ree.Modifiers.Add(PropertyType.DEX, 2);
-			ree.Speed = 30;
-			ree.DarkVision = true;
-			ree.DarkVisionRadius = 60;
-			ree.AdditionalSkill.Add(new AdditionalSkill() { Name = "Наследие фей", Description = "Вы совершаете с преимуществом спасброски от очарования, и вас невозможно магически усыпить." });
-			ree.Abilities.Add(PropertyType.WIS, 0);
-			ree.LanguagesCount = 2;
-			ree.RequiedLanguages.Add(12);
-			ree.RequiedLanguages.Add(16);
-            ree.Alignment = AlignmentType.ChaoticGood;
-			// Both clones are taken before ree receives WIS +1, its weapons, speed 35 and its
+			RaceData woodElf = new RaceData() { Race = CharacterCreator.Models.Races.Эльф, SubRace = SubRace.Лесной };
+			woodElf.Modifiers.Add(PropertyType.DEX, 2);
+			woodElf.Speed = 30;
+			woodElf.DarkVision = true;
+			woodElf.DarkVisionRadius = 60;
+			woodElf.AdditionalSkill.Add(new AdditionalSkill() { Name = "Наследие фей", Description = "Вы совершаете с преимуществом спасброски от очарования, и вас невозможно магически усыпить." });
+			woodElf.Abilities.Add(PropertyType.WIS, 0);
+			woodElf.LanguagesCount = 2;
+			woodElf.RequiedLanguages.Add(12);
+			woodElf.RequiedLanguages.Add(16);
+            woodElf.Alignment = AlignmentType.ChaoticGood;
+			// Both clones are taken before woodElf receives WIS +1, its weapons, speed 35 and its
 			// extra trait below.
-			RaceData reh = (RaceData)ree.Clone();
-			RaceData ren = (RaceData)ree.Clone();
-			reh.SubRace = SubRace.Высший;
-			reh.Modifiers.Add(PropertyType.INT, 1);
-			reh.CantripCount = 1;
-			reh.Weapons.Add(EquipmentTypes.LongBows);
-			reh.Weapons.Add(EquipmentTypes.ShortBows);
-			reh.Weapons.Add(EquipmentTypes.LongSword);
-			reh.Weapons.Add(EquipmentTypes.ShortSword);
+			RaceData highElf = (RaceData)woodElf.Clone();
+			RaceData darkElf = (RaceData)woodElf.Clone();
+			highElf.SubRace = SubRace.Высший;
+			highElf.Modifiers.Add(PropertyType.INT, 1);
+			highElf.CantripCount = 1;
+			highElf.Weapons.Add(EquipmentTypes.LongBows);
+			highElf.Weapons.Add(EquipmentTypes.ShortBows);
+			highElf.Weapons.Add(EquipmentTypes.LongSword);
+			highElf.Weapons.Add(EquipmentTypes.ShortSword);
 			// Starts from the cloned 2, giving 3.
-			reh.LanguagesCount += 1;
+			highElf.LanguagesCount += 1;
 
-			ree.Modifiers.Add(PropertyType.WIS, 1);
-			ree.Weapons.Add(EquipmentTypes.LongBows);
-			ree.Weapons.Add(EquipmentTypes.ShortBows);
-			ree.Weapons.Add(EquipmentTypes.LongSword);
-			ree.Weapons.Add(EquipmentTypes.ShortSword);
+			woodElf.Modifiers.Add(PropertyType.WIS, 1);
+			woodElf.Weapons.Add(EquipmentTypes.LongBows);
+			woodElf.Weapons.Add(EquipmentTypes.ShortBows);
+			woodElf.Weapons.Add(EquipmentTypes.LongSword);
+			woodElf.Weapons.Add(EquipmentTypes.ShortSword);
 			// Set after the clones were taken, replacing the 30 set above.
-			ree.Speed = 35;
-			ree.AdditionalSkill.Add(new AdditionalSkill() { Name = "Маскировка в дикой местности", Description = "Вы можете предпринять попытку спрятаться, даже если вы слабо заслонены листвой, сильным дождём, снегопадом, туманом или другими природными явлениями" });
+			woodElf.Speed = 35;
+			woodElf.AdditionalSkill.Add(new AdditionalSkill() { Name = "Маскировка в дикой местности", Description = "Вы можете предпринять попытку спрятаться, даже если вы слабо заслонены листвой, сильным дождём, снегопадом, туманом или другими природными явлениями" });
 
-			ren.SubRace = SubRace.Тёмный;
-			ren.Modifiers.Add(PropertyType.CHA, 1);
+			darkElf.SubRace = SubRace.Тёмный;
+			darkElf.Modifiers.Add(PropertyType.CHA, 1);
 			// Replaces the cloned radius of 60.
-			ren.DarkVisionRadius = 120;
-			ren.AdditionalSkill.Add(new AdditionalSkill() { Name = "Чувствительность к солнцу", Description = "Вы совершаете с помехой броски атаки и проверки Мудрости (Внимательность), основанные на зрении, если вы, цель вашей атаки или изучаемый предмет расположены на прямом солнечном свете." });
-			ren.Weapons.Add(EquipmentTypes.Rapiers);
-			ren.Weapons.Add(EquipmentTypes.ShortSword);
-			ren.Weapons.Add(EquipmentTypes.HandCrossbows);
+			darkElf.DarkVisionRadius = 120;
+			darkElf.AdditionalSkill.Add(new AdditionalSkill() { Name = "Чувствительность к солнцу", Description = "Вы совершаете с помехой броски атаки и проверки Мудрости (Внимательность), основанные на зрении, если вы, цель вашей атаки или изучаемый предмет расположены на прямом солнечном свете." });
+			darkElf.Weapons.Add(EquipmentTypes.Rapiers);
+			darkElf.Weapons.Add(EquipmentTypes.ShortSword);
+			darkElf.Weapons.Add(EquipmentTypes.HandCrossbows);
 
-			Races.Add(ree);
-			Races.Add(reh);
-			Races.Add(ren);
-			RaceData hpl = new RaceData() { Race = CharacterCreator.Models.Races.Полурослик, Size = SizeType.Small };
-			hpl.Speed = 25;
-			hpl.Modifiers.Add(PropertyType.DEX, 2);
-			hpl.AdditionalSkill.Add(new AdditionalSkill() { Name = "Везучий", Description = "Если при броске атаки, проверке характеристики или спасброске у вас выпало «1», вы можете перебросить кость, и должны использовать новый результат." });
-			hpl.AdditionalSkill.Add(new AdditionalSkill() { Name = "Храбрый", Description = "Вы совершаете с преимуществом спасброски от испуга." });
-			hpl.AdditionalSkill.Add(new AdditionalSkill() { Name = "Проворство полуросликов", Description = "Вы можете проходить сквозь пространство, занятое существами, чей размер больше вашего." });
-			hpl.LanguagesCount = 2;
-			hpl.RequiedLanguages.Add(12);
-			hpl.RequiedLanguages.Add(15);
+			Races.Add(woodElf);
+			Races.Add(highElf);
+			Races.Add(darkElf);
+			RaceData stoutHalfling = new RaceData() { Race = CharacterCreator.Models.Races.Полурослик, Size = SizeType.Small };
+			stoutHalfling.Speed = 25;
+			stoutHalfling.Modifiers.Add(PropertyType.DEX, 2);
+			stoutHalfling.AdditionalSkill.Add(new AdditionalSkill() { Name = "Везучий", Description = "Если при броске атаки, проверке характеристики или спасброске у вас выпало «1», вы можете перебросить кость, и должны использовать новый результат." });
+			stoutHalfling.AdditionalSkill.Add(new AdditionalSkill() { Name = "Храбрый", Description = "Вы совершаете с преимуществом спасброски от испуга." });
+			stoutHalfling.AdditionalSkill.Add(new AdditionalSkill() { Name = "Проворство полуросликов", Description = "Вы можете проходить сквозь пространство, занятое существами, чей размер больше вашего." });
+			stoutHalfling.LanguagesCount = 2;
+			stoutHalfling.RequiedLanguages.Add(12);
+			stoutHalfling.RequiedLanguages.Add(15);
 
 
-			// Cloned before hpl gets its subrace, CON bonus and trait. hpl2 then takes its own
+			// Cloned before stoutHalfling gets its subrace, CON bonus and trait. lightfootHalfling then takes its own
 			// subrace, CHA bonus and trait.
-			RaceData hpl2 = (RaceData)hpl.Clone();
-			hpl.SubRace = SubRace.Коренастый;
-			hpl.Modifiers.Add(PropertyType.CON, 1);
-			hpl.AdditionalSkill.Add(new AdditionalSkill() { Name = "Устойчивость коренастых", Description = "Вы совершаете с преимуществом спасброски от яда, и вы получаете сопротивление к урону ядом." });
-			hpl2.SubRace = SubRace.Легконогий;
-			hpl2.Modifiers.Add(PropertyType.CHA, 1);
-			hpl2.AdditionalSkill.Add(new AdditionalSkill() { Name = "Естественная скрытность", Description = "Вы можете предпринять попытку скрыться даже если заслонены только существом, превосходящими вас в размере как минимум на одну категорию." });
-			Races.Add(hpl);
-			Races.Add(hpl2);
+			RaceData lightfootHalfling = (RaceData)stoutHalfling.Clone();
+			stoutHalfling.SubRace = SubRace.Коренастый;
+			stoutHalfling.Modifiers.Add(PropertyType.CON, 1);
+			stoutHalfling.AdditionalSkill.Add(new AdditionalSkill() { Name = "Устойчивость коренастых", Description = "Вы совершаете с преимуществом спасброски от яда, и вы получаете сопротивление к урону ядом." });
+			lightfootHalfling.SubRace = SubRace.Легконогий;
+			lightfootHalfling.Modifiers.Add(PropertyType.CHA, 1);
+			lightfootHalfling.AdditionalSkill.Add(new AdditionalSkill() { Name = "Естественная скрытность", Description = "Вы можете предпринять попытку скрыться даже если заслонены только существом, превосходящими вас в размере как минимум на одну категорию." });
+			Races.Add(stoutHalfling);
+			Races.Add(lightfootHalfling);
 			// Every ability gets +1, so the summary lists six entries, each ending in " +1".
-			RaceData hu = new RaceData() { Race = CharacterCreator.Models.Races.Человек, SubRace = SubRace.НЕТ };
-			hu.Speed = 30;
-			hu.LanguagesCount = 2;
-			hu.RequiedLanguages.Add(12);
-			hu.Modifiers.Add(PropertyType.CON, 1);
-			hu.Modifiers.Add(PropertyType.WIS, 1);
-			hu.Modifiers.Add(PropertyType.DEX, 1);
-			hu.Modifiers.Add(PropertyType.STR, 1);
-			hu.Modifiers.Add(PropertyType.INT, 1);
-			hu.Modifiers.Add(PropertyType.CHA, 1);
-			Races.Add(hu);
+			RaceData human = new RaceData() { Race = CharacterCreator.Models.Races.Человек, SubRace = SubRace.НЕТ };
+			human.Speed = 30;
+			human.LanguagesCount = 2;
+			human.RequiedLanguages.Add(12);
+			human.Modifiers.Add(PropertyType.CON, 1);
+			human.Modifiers.Add(PropertyType.WIS, 1);
+			human.Modifiers.Add(PropertyType.DEX, 1);
+			human.Modifiers.Add(PropertyType.STR, 1);
+			human.Modifiers.Add(PropertyType.INT, 1);
+			human.Modifiers.Add(PropertyType.CHA, 1);
+			Races.Add(human);
             // Selecting this race is what makes IsDragonVisibility Visible in FillData.
-            RaceData hd = new RaceData() { Race = CharacterCreator.Models.Races.Драконорожденный, SubRace = SubRace.НЕТ };
-            hd.Speed = 30;
-            hd.LanguagesCount = 2;
-            hd.RequiedLanguages.Add(12);
-            hd.RequiedLanguages.Add(20);
-			hd.Modifiers.Add(PropertyType.CHA, 1);
-			hd.Modifiers.Add(PropertyType.STR, 2);
-			hd.AdditionalSkill.Add(new AdditionalSkill() { Name = "Наследие драконов", Description = "Вы получаете драконье наследие в зависимости от выбранного дракона предка." });
-			hd.AdditionalSkill.Add(new AdditionalSkill() { Name = "Оружие дыхания", Description = "Вы можете действием выдохнуть разрушительную энергию. Ваше наследие драконов определяет размер, форму и вид урона вашего выдоха.\r\nКогда вы используете оружие дыхания, все существа в зоне выдоха должны совершить спасбросок, вид которого определяется вашим наследием. Сложность этого спасброска равна 8 + ваш модификатор Телосложения + ваш бонус мастерства. Существа получают урона 2к6 в случае проваленного спасброска, или половину этого урона, если спасбросок был успешен." });
-			Races.Add(hd);
-			RaceData hdw = new RaceData() { Race = CharacterCreator.Models.Races.Гном, SubRace = SubRace.НЕТ };
-			hdw.Speed = 25;
-			hdw.Alignment = AlignmentType.LawfulGood;
-			hdw.DarkVisionRadius = 60;
-			hdw.DarkVision = true;
-			hdw.LanguagesCount = 2;
-			hdw.RequiedLanguages.Add(12);
-			hdw.RequiedLanguages.Add(13);
-			hdw.Modifiers.Add(PropertyType.INT, 2);
-			hdw.AdditionalSkill.Add(new AdditionalSkill() { Name = "Гномья хитрость", Description = "Вы совершаете с преимуществом спасброски Интеллекта, Мудрости и Харизмы против магии." });
+            RaceData dragonborn = new RaceData() { Race = CharacterCreator.Models.Races.Драконорожденный, SubRace = SubRace.НЕТ };
+            dragonborn.Speed = 30;
+            dragonborn.LanguagesCount = 2;
+            dragonborn.RequiedLanguages.Add(12);
+            dragonborn.RequiedLanguages.Add(20);
+			dragonborn.Modifiers.Add(PropertyType.CHA, 1);
+			dragonborn.Modifiers.Add(PropertyType.STR, 2);
+			dragonborn.AdditionalSkill.Add(new AdditionalSkill() { Name = "Наследие драконов", Description = "Вы получаете драконье наследие в зависимости от выбранного дракона предка." });
+			dragonborn.AdditionalSkill.Add(new AdditionalSkill() { Name = "Оружие дыхания", Description = "Вы можете действием выдохнуть разрушительную энергию. Ваше наследие драконов определяет размер, форму и вид урона вашего выдоха.\r\nКогда вы используете оружие дыхания, все существа в зоне выдоха должны совершить спасбросок, вид которого определяется вашим наследием. Сложность этого спасброска равна 8 + ваш модификатор Телосложения + ваш бонус мастерства. Существа получают урона 2к6 в случае проваленного спасброска, или половину этого урона, если спасбросок был успешен." });
+			Races.Add(dragonborn);
+			RaceData forestGnome = new RaceData() { Race = CharacterCreator.Models.Races.Гном, SubRace = SubRace.НЕТ };
+			forestGnome.Speed = 25;
+			forestGnome.Alignment = AlignmentType.LawfulGood;
+			forestGnome.DarkVisionRadius = 60;
+			forestGnome.DarkVision = true;
+			forestGnome.LanguagesCount = 2;
+			forestGnome.RequiedLanguages.Add(12);
+			forestGnome.RequiedLanguages.Add(13);
+			forestGnome.Modifiers.Add(PropertyType.INT, 2);
+			forestGnome.AdditionalSkill.Add(new AdditionalSkill() { Name = "Гномья хитрость", Description = "Вы совершаете с преимуществом спасброски Интеллекта, Мудрости и Харизмы против магии." });
 
-			// Cloned before hdw gets its subrace, DEX bonus and the two traits below. The clone
+			// Cloned before forestGnome gets its subrace, DEX bonus and the two traits below. The clone
 			// then adds its own CON bonus, instrument and traits.
-			RaceData hdh = (RaceData)hdw.Clone();
-			hdh.Modifiers.Add(PropertyType.CON, 1);
-			hdh.SubRace = SubRace.Скальный;
-			hdh.InstrumentsCount = 1;
-			hdh.RequiedInstruments.Add("154529ab-2ecc-431e-bf90-9e36f8b56e1e");
-			hdh.AdditionalSkill.Add(new AdditionalSkill() { Name = "Ремесленные знания", Description = "При совершении проверки Интеллекта (История) применительно к магическому, алхимическому или технологическому объекту, вы можете добавить к проверке удвоенный бонус мастерства вместо обычного." });
-			hdh.AdditionalSkill.Add(new AdditionalSkill() { Name = "Жестянщик", Description = "Вы владеете ремесленными инструментами (инструменты жестянщика). С их помощью вы можете, потратив 1 час времени и материалы на сумму в 10 зм, создать Крошечное механическое устройство (КД 5, 1 хит)" });
+			RaceData rockGnome = (RaceData)forestGnome.Clone();
+			rockGnome.Modifiers.Add(PropertyType.CON, 1);
+			rockGnome.SubRace = SubRace.Скальный;
+			rockGnome.InstrumentsCount = 1;
+			rockGnome.RequiedInstruments.Add("154529ab-2ecc-431e-bf90-9e36f8b56e1e");
+			rockGnome.AdditionalSkill.Add(new AdditionalSkill() { Name = "Ремесленные знания", Description = "При совершении проверки Интеллекта (История) применительно к магическому, алхимическому или технологическому объекту, вы можете добавить к проверке удвоенный бонус мастерства вместо обычного." });
+			rockGnome.AdditionalSkill.Add(new AdditionalSkill() { Name = "Жестянщик", Description = "Вы владеете ремесленными инструментами (инструменты жестянщика). С их помощью вы можете, потратив 1 час времени и материалы на сумму в 10 зм, создать Крошечное механическое устройство (КД 5, 1 хит)" });
 
-			hdw.SubRace = SubRace.Леcной;
-			hdw.Modifiers.Add(PropertyType.DEX, 1);
-			hdw.AdditionalSkill.Add(new AdditionalSkill() { Name = "Природная иллюзия", Description = "Вы знаете заклинание малая иллюзия. Базовой характеристикой для его использования является Интеллект" });
-			hdw.AdditionalSkill.Add(new AdditionalSkill() { Name = "Общение с маленькими зверями.", Description = "С помощью звуков и жестов вы можете передавать простые понятия Маленьким или ещё меньшим зверям. Лесные гномы любят животных и часто держат белок, барсуков, кроликов, кротов, дятлов и других животных в качестве питомцев." });
+			forestGnome.SubRace = SubRace.Леcной;
+			forestGnome.Modifiers.Add(PropertyType.DEX, 1);
+			forestGnome.AdditionalSkill.Add(new AdditionalSkill() { Name = "Природная иллюзия", Description = "Вы знаете заклинание малая иллюзия. Базовой характеристикой для его использования является Интеллект" });
+			forestGnome.AdditionalSkill.Add(new AdditionalSkill() { Name = "Общение с маленькими зверями.", Description = "С помощью звуков и жестов вы можете передавать простые понятия Маленьким или ещё меньшим зверям. Лесные гномы любят животных и часто держат белок, барсуков, кроликов, кротов, дятлов и других животных в качестве питомцев." });
 
-			Races.Add(hdw);
-			Races.Add(hdh);
+			Races.Add(forestGnome);
+			Races.Add(rockGnome);
 			// Speed, alignment, dark vision and language count are set in the initializer. The
 			// language ids, bonuses and traits are added afterwards.
-			RaceData ne = new RaceData() { Race = CharacterCreator.Models.Races.Полуэльф, SubRace = SubRace.НЕТ, Speed = 30, Alignment = AlignmentType.ChaoticGood, DarkVisionRadius = 60, DarkVision = true, LanguagesCount = 3};
-            ne.RequiedLanguages.Add(12);
-            ne.RequiedLanguages.Add(16);
-			ne.Modifiers.Add(PropertyType.CHA, 2);
+			RaceData halfElf = new RaceData() { Race = CharacterCreator.Models.Races.Полуэльф, SubRace = SubRace.НЕТ, Speed = 30, Alignment = AlignmentType.ChaoticGood, DarkVisionRadius = 60, DarkVision = true, LanguagesCount = 3};
+            halfElf.RequiedLanguages.Add(12);
+            halfElf.RequiedLanguages.Add(16);
+			halfElf.Modifiers.Add(PropertyType.CHA, 2);
 			// Goes to AdditionalModifiers, so FillData prints the raw key with "по выбору" instead
 			// of a name from propertiesNames.
-			ne.AdditionalModifiers.Add(2, 1);
-			ne.AdditionalSkill.Add(new AdditionalSkill() { Name= "Наследие фей", Description= "Вы совершаете с преимуществом спасброски от очарования, и вас невозможно магически усыпить."});
-			ne.AbilityCount = 2;
-			Races.Add(ne);
-			RaceData no = new RaceData() { Race = CharacterCreator.Models.Races.Полуорк, SubRace = SubRace.НЕТ, Speed = 30, Alignment = AlignmentType.ChaoticEvil, DarkVisionRadius = 60, DarkVision = true, LanguagesCount = 2};
-            no.RequiedLanguages.Add(12);
-            no.RequiedLanguages.Add(17);
-			no.Modifiers.Add(PropertyType.STR, 2);
-			no.Modifiers.Add(PropertyType.CON, 1);
-			no.Abilities.Add(PropertyType.CHA, 1);
-			no.AdditionalSkill.Add(new AdditionalSkill() { Name = "Угрожающий вид", Description = "Вы владеете навыком Запугивание." });
-			no.AdditionalSkill.Add(new AdditionalSkill() { Name = "Непоколебимая стойкость", Description = "Если ваши хиты опустились до нуля, но вы при этом не убиты, ваши хиты вместо этого опускаются до 1. Вы не можете использовать эту способность снова, пока не завершите длительный отдых." });
-			no.AdditionalSkill.Add(new AdditionalSkill() { Name = "Свирепые атаки", Description = "Если вы совершили критическое попадание рукопашной атакой оружием, вы можете добавить к урону ещё одну кость урона оружия." });
-			no.AbilityCount = 2;
-			Races.Add(no);
-			RaceData nt = new RaceData() { Race = CharacterCreator.Models.Races.Тифлинг, SubRace = SubRace.НЕТ, Speed = 30, Alignment = AlignmentType.ChaoticEvil, DarkVisionRadius = 60, DarkVision = true, LanguagesCount = 2};
-            nt.RequiedLanguages.Add(12);
-            nt.RequiedLanguages.Add(23);
-			nt.Modifiers.Add(PropertyType.INT, 1);
-			nt.Modifiers.Add(PropertyType.CHA, 2);
-			nt.Resist.Add(DamageType.Fire);
-			nt.AdditionalSkill.Add(new AdditionalSkill() { Name = "Адское сопротивление", Description = "Вы получаете сопротивление к урону огнём." });
-			nt.AdditionalSkill.Add(new AdditionalSkill() { Name = "Дьявольское наследие", Description = "Вы знаете заклинание чудотворство"});
-			Races.Add(nt);
+			halfElf.AdditionalModifiers.Add(2, 1);
+			halfElf.AdditionalSkill.Add(new AdditionalSkill() { Name= "Наследие фей", Description= "Вы совершаете с преимуществом спасброски от очарования, и вас невозможно магически усыпить."});
+			halfElf.AbilityCount = 2;
+			Races.Add(halfElf);
+			RaceData halfOrc = new RaceData() { Race = CharacterCreator.Models.Races.Полуорк, SubRace = SubRace.НЕТ, Speed = 30, Alignment = AlignmentType.ChaoticEvil, DarkVisionRadius = 60, DarkVision = true, LanguagesCount = 2};
+            halfOrc.RequiedLanguages.Add(12);
+            halfOrc.RequiedLanguages.Add(17);
+			halfOrc.Modifiers.Add(PropertyType.STR, 2);
+			halfOrc.Modifiers.Add(PropertyType.CON, 1);
+			halfOrc.Abilities.Add(PropertyType.CHA, 1);
+			halfOrc.AdditionalSkill.Add(new AdditionalSkill() { Name = "Угрожающий вид", Description = "Вы владеете навыком Запугивание." });
+			halfOrc.AdditionalSkill.Add(new AdditionalSkill() { Name = "Непоколебимая стойкость", Description = "Если ваши хиты опустились до нуля, но вы при этом не убиты, ваши хиты вместо этого опускаются до 1. Вы не можете использовать эту способность снова, пока не завершите длительный отдых." });
+			halfOrc.AdditionalSkill.Add(new AdditionalSkill() { Name = "Свирепые атаки", Description = "Если вы совершили критическое попадание рукопашной атакой оружием, вы можете добавить к урону ещё одну кость урона оружия." });
+			halfOrc.AbilityCount = 2;
+			Races.Add(halfOrc);
+			RaceData tiefling = new RaceData() { Race = CharacterCreator.Models.Races.Тифлинг, SubRace = SubRace.НЕТ, Speed = 30, Alignment = AlignmentType.ChaoticEvil, DarkVisionRadius = 60, DarkVision = true, LanguagesCount = 2};
+            tiefling.RequiedLanguages.Add(12);
+            tiefling.RequiedLanguages.Add(23);
+			tiefling.Modifiers.Add(PropertyType.INT, 1);
+			tiefling.Modifiers.Add(PropertyType.CHA, 2);
+			tiefling.Resist.Add(DamageType.Fire);
+			tiefling.AdditionalSkill.Add(new AdditionalSkill() { Name = "Адское сопротивление", Description = "Вы получаете сопротивление к урону огнём." });
+			tiefling.AdditionalSkill.Add(new AdditionalSkill() { Name = "Дьявольское наследие", Description = "Вы знаете заклинание чудотворство"});
+			Races.Add(tiefling);
         }
 	}
 }
