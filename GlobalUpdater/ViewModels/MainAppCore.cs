@@ -127,22 +127,22 @@ namespace GlobalUpdater.ViewModels
         bool haveErrors = false;
 
         string RemotePath;
-        dynamic UpdatesPropetries;
+        dynamic UpdatesProperties;
         List<FilesForUpdate> fList;
         string NewVersion;
 
-        Dispatcher cd;
+        Dispatcher dispatcher;
         Progress<double> progress = new Progress<double>(iProgress => {});
         string LocalPath;
-        public MainAppCore(Dispatcher d)
+        public MainAppCore(Dispatcher dispatcher)
         {
-            cd = d;
-            FirstStatusBar = ("Поиск обновлений...");
+            this.dispatcher = dispatcher;
+            FirstStatusBar = "Поиск обновлений...";
             MainButtonEnabled = false;
             IsIndeterminate = true;
             RemotePath = Properties.Settings.Default.RemotePath;
-            var someExe = Assembly.GetExecutingAssembly().Location;
-            LocalPath = Path.GetDirectoryName(Path.GetFullPath(someExe));
+            var exePath = Assembly.GetExecutingAssembly().Location;
+            LocalPath = Path.GetDirectoryName(Path.GetFullPath(exePath));
             Task.Run(GetUpdateFileAsync);
         }
 
@@ -175,32 +175,32 @@ namespace GlobalUpdater.ViewModels
 
         private void CheckUpdates(string fileContent)
         {
-            UpdatesPropetries = Newtonsoft.Json.Linq.JObject.Parse(fileContent);
+            UpdatesProperties = JObject.Parse(fileContent);
             fList = new List<FilesForUpdate>();
-            NewVersion = (string)UpdatesPropetries.Version;
+            NewVersion = (string)UpdatesProperties.Version;
             Version currentV = Version.Parse(Properties.Settings.Default.CurrentVersion);
             Version newV = Version.Parse(this.NewVersion);
             try
             {
                 if (newV > currentV)
                 {
-                    fList.Add(new FilesForUpdate { RealName = (string)UpdatesPropetries.Patch, Path = "" });
+                    fList.Add(new FilesForUpdate { RealName = (string)UpdatesProperties.Patch, Path = "" });
                     List<string> wn = new List<string>();
-                    for (int i = 0; i < UpdatesPropetries.WhatsNew.Count; i++)
-                        wn.Add((string)UpdatesPropetries.WhatsNew[i]);
-                    cd.Invoke(() =>
+                    for (int i = 0; i < UpdatesProperties.WhatsNew.Count; i++)
+                        wn.Add((string)UpdatesProperties.WhatsNew[i]);
+                    dispatcher.Invoke(() =>
                     {
                         WhatsNew = new ObservableCollection<WhatsNewLine>();
                         foreach (string s in wn) { WhatsNew.Add(new WhatsNewLine() { Event = s }); }
                     });
-                    FirstStatusBar = ("Найдено обновление. Текущая версия: " + Properties.Settings.Default.CurrentVersion + ". Версия обновления: " + this.NewVersion);
+                    FirstStatusBar = "Найдено обновление. Текущая версия: " + Properties.Settings.Default.CurrentVersion + ". Версия обновления: " + this.NewVersion;
                     MainButtonEnabled = true;
                     SecondMaxProgress = fList.Count * 2;
                     SecondProgress = 0;
                 }
                 else
                 {
-                    FirstStatusBar = ("Программа не нуждается в обновлении.");
+                    FirstStatusBar = "Программа не нуждается в обновлении.";
                 }
             }
             catch (Exception ex)
@@ -218,9 +218,9 @@ namespace GlobalUpdater.ViewModels
 
         void BackGroundComplete()
         {
-            cd.Invoke(new Action(() =>
+            dispatcher.Invoke(() =>
             {
-                FirstStatusBar = (haveErrors) ? "Обновление завершено с ошибками. Подробности в лог файле." : "Обновление завершено!";
+                FirstStatusBar = haveErrors ? "Обновление завершено с ошибками. Подробности в лог файле." : "Обновление завершено!";
                 MainButtonEnabled = false;
               
                 if (haveErrors == false)
@@ -240,18 +240,17 @@ namespace GlobalUpdater.ViewModels
                 {
                     Application.Current.Shutdown();
                 }
-            }));
+            });
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
         private async Task StartCopy()
         {
-            FirstStatusBar = ("Начинается копирование");
+            FirstStatusBar = "Начинается копирование";
             haveErrors = false;
 
             try
             {
-                string LocalPath2;
                 foreach (FilesForUpdate f in fList)
                 {
                     string from = string.Empty;
@@ -261,12 +260,9 @@ namespace GlobalUpdater.ViewModels
                         arg.Append("Скачивание: ");
                         arg.Append(f.RealName);
                         FirstStatusBar = arg.ToString();
-                        LocalPath2 = LocalPath;
                         from = Path.Combine(RemotePath, f.RealName);
-                        LocalPath2 = Path.Combine(LocalPath2, f.RealName);
-                        await MultyCopyFileAsync(from, LocalPath2);
-                        int c = SecondProgress;
-                        SecondProgress = c + 1;
+                        await MultyCopyFileAsync(from, Path.Combine(LocalPath, f.RealName));
+                        SecondProgress++;
                     }
                     catch (Exception ex)
                     {
@@ -299,8 +295,7 @@ namespace GlobalUpdater.ViewModels
                             ExtractToDirectory(zipArchive, LocalPath);
                         }
                         File.Delete(path);
-                        int c = SecondProgress;
-                        SecondProgress = c + 1;
+                        SecondProgress++;
                     }
                     catch (Exception ex) 
                     {
@@ -327,7 +322,7 @@ namespace GlobalUpdater.ViewModels
 
             foreach (var entry in archive.Entries)
             {
-                FirstStatusBar = ("Распаковка: " + entry.Name);
+                FirstStatusBar = "Распаковка: " + entry.Name;
                 var path = Path.GetFullPath(Path.Combine(destinationDirectoryName, entry.FullName));
                 if (!path.StartsWith(destinationFullPath, StringComparison.OrdinalIgnoreCase))
                 {
@@ -342,7 +337,7 @@ namespace GlobalUpdater.ViewModels
                 if (entry.Name != "")
                     entry.ExtractToFile(path, true);
                 currentEl++;
-                FirstProgress = ((currentEl * 100) / length);
+                FirstProgress = currentEl * 100 / length;
             }
         }
 
@@ -421,7 +416,7 @@ namespace GlobalUpdater.ViewModels
                 sk1 = k.CreateSubKey(key);
             }
 
-            sk1.SetValue(@param, value);
+            sk1.SetValue(param, value);
         }
     }
 }
